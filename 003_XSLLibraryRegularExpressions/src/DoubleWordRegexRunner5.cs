@@ -1,0 +1,98 @@
+#pragma warning disable 1591
+
+namespace XSL.Library.RegularExpressions
+{
+    using System.Text.RegularExpressions;
+
+    internal class DoubleWordRegexRunner5 : RegexRunner
+    {
+        protected override void Go()
+        {
+            string text = base.runtext;
+            int textBegin = base.runtextbeg;
+            int textEnd = base.runtextend;
+            int start = base.runtextpos;
+
+            if (!this.IsBoundary(start, textBegin, textEnd))
+            {
+                base.runtextpos = start;
+                return;
+            }
+
+            int wordEnd = start;
+            while (wordEnd < textEnd && RegexRunner.CharInClass(text[wordEnd], "\0\0\u0001w"))
+            {
+                wordEnd++;
+            }
+
+            for (int groupEnd = wordEnd; groupEnd > start; groupEnd--)
+            {
+                int length = groupEnd - start;
+
+                int spaceEnd = groupEnd;
+                while (spaceEnd < textEnd && RegexRunner.CharInClass(text[spaceEnd], "\0\0\u0001d"))
+                {
+                    spaceEnd++;
+                }
+
+                for (int pos = spaceEnd; pos > groupEnd; pos--)
+                {
+                    if (length > textEnd - pos)
+                    {
+                        continue;
+                    }
+
+                    if (string.CompareOrdinal(text, start, text, pos, length) != 0)
+                    {
+                        continue;
+                    }
+
+                    int matchEnd = pos + length;
+                    if (!this.IsBoundary(matchEnd, textBegin, textEnd))
+                    {
+                        continue;
+                    }
+
+                    this.Capture(1, start, groupEnd);
+                    this.Capture(0, start, matchEnd);
+                    base.runtextpos = matchEnd;
+                    return;
+                }
+            }
+
+            base.runtextpos = start;
+        }
+
+        protected override bool FindFirstChar()
+        {
+            int num = base.runtextpos;
+            string runtext = base.runtext;
+            int num2 = base.runtextend - num;
+            if (num2 > 0)
+            {
+                while (true)
+                {
+                    num2--;
+                    if (RegexRunner.CharInClass(runtext[num++], "\0\0\u0001w"))
+                    {
+                        break;
+                    }
+                    if (num2 <= 0)
+                    {
+                        base.runtextpos = num;
+                        return false;
+                    }
+                }
+                num--;
+                base.runtextpos = num;
+                return true;
+            }
+            return false;
+        }
+
+        protected override void InitTrackCount()
+        {
+            base.runtrackcount = 7;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+#pragma warning disable 1591
+
+namespace XSL.Library.RegularExpressions
+{
+    using System.Text.RegularExpressions;
+
+    internal class KnownXslFunctionsRegexFactory4 : RegexRunnerFactory
+    {
+        protected override RegexRunner CreateInstance()
+        {
+            return new KnownXslFunctionsRegexRunner4();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Text.RegularExpressions;
+
+namespace XSL.Library.RegularExpressions
+{
+    internal sealed class KnownXslTagsRegexFactory2 : RegexRunnerFactory
+    {
+        protected override RegexRunner CreateInstance()
+        {
+            return new KnownXslTagsRegexRunner2();
+        }
+    }
+}
