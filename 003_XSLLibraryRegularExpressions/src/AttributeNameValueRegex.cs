@@ -2,6 +2,21 @@ using System.Text.RegularExpressions;
 
 namespace XSL.Library.RegularExpressions
 {
+    #region AttributeNameValueRegex
+
+    public class AttributeNameValueRegex : Regex
+    {
+        public AttributeNameValueRegex()
+        {
+            this.pattern = "(?<1>\\w+)\\s*=\\s*(?:\"(?<2>[^\"]*)\"|(?<2>\\S+))";
+            this.roptions = RegexOptions.None;
+            this.factory = new AttributeNameValueRegexFactory3();
+            this.capsize = 3;
+            this.InitializeReferences();
+        }
+    }
+    #endregion
+
     #region AttributeNameValueRegexRunner3
 
     internal sealed class AttributeNameValueRegexRunner3 : RegexRunner
@@ -42,13 +57,13 @@ namespace XSL.Library.RegularExpressions
                 switch (step)
                 {
                     case MatchName:
-                        if (pos >= end || !RegexRunner.CharInClass(text[pos], ""))
+                        if (pos >= end || !RegexRunner.CharInClass(text[pos], "\0\0\n\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0"))
                         {
                             step = Backtrack;
                             break;
                         }
                         pos++;
-                        pos = MatchGreedy(text, pos, end, "", track, ref trackPos, 2);
+                        pos = MatchGreedy(text, pos, end, "\0\0\n\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0", track, ref trackPos, 2);
                         step = AfterName;
                         break;
 
@@ -239,7 +254,7 @@ namespace XSL.Library.RegularExpressions
                 while (tempVar3 > 0)
                 {
                     tempVar3--;
-                    if (RegexRunner.CharInClass(tempVar4[tempVar++], ""))
+                    if (RegexRunner.CharInClass(tempVar4[tempVar++], "\0\0\n\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0"))
                     {
                         tempVar--;
                         found = true;

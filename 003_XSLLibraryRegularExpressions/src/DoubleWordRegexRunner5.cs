@@ -20,7 +20,7 @@ namespace XSL.Library.RegularExpressions
             }
 
             int wordEnd = start;
-            while (wordEnd < textEnd && RegexRunner.CharInClass(text[wordEnd], "\0\0\u0001w"))
+            while (wordEnd < textEnd && RegexRunner.CharInClass(text[wordEnd], "\0\0\n\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0"))
             {
                 wordEnd++;
             }
@@ -73,7 +73,7 @@ namespace XSL.Library.RegularExpressions
                 while (true)
                 {
                     num2--;
-                    if (RegexRunner.CharInClass(runtext[num++], "\0\0\u0001w"))
+                    if (RegexRunner.CharInClass(runtext[num++], "\0\0\n\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0"))
                     {
                         break;
                     }

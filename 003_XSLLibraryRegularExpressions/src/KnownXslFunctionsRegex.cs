@@ -1,0 +1,18 @@
+#pragma warning disable 1591
+
+namespace XSL.Library.RegularExpressions
+{
+    using System.Text.RegularExpressions;
+
+    public class KnownXslFunctionsRegex : Regex
+    {
+        public KnownXslFunctionsRegex()
+        {
+            this.pattern = "\\b(?:" + string.Join("|", KnownXslFunctionsRegexRunner4.Names) + ")\\s*\\(";
+            this.roptions = RegexOptions.None;
+            this.factory = new KnownXslFunctionsRegexFactory4();
+            this.capsize = 1;
+            this.InitializeReferences();
+        }
+    }
+}
