@@ -42,8 +42,8 @@ public static class Program
         PrintMatches("function", new KnownXslFunctionsRegex(), xsl);
         PrintMatches("double word", new DoubleWordRegex(), xsl);
 
-        int firstLineLength = results.Output.IndexOf('\n') < 0 ? results.Output.Length : results.Output.IndexOf('\n');
-        object domDocument = new HTMLDocumentStub(results.Output, 0, firstLineLength);
+        int lineEnd = results.Output.IndexOf('\n');
+        object domDocument = new HTMLDocumentStub(results.Output, 0, lineEnd < 0 ? results.Output.Length : lineEnd);
         var range = (IHTMLTxtRange)((IHTMLDocument2)domDocument).selection.createRange();
         Console.WriteLine("selection: " + range.text);
         return 0;
