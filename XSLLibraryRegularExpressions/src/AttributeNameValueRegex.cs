@@ -10,16 +10,16 @@ namespace XSL.Library.RegularExpressions
         {
             this.pattern = "(?<1>\\w+)\\s*=\\s*(?:\"(?<2>[^\"]*)\"|(?<2>\\S+))";
             this.roptions = RegexOptions.None;
-            this.factory = new AttributeNameValueRegexFactory3();
+            this.factory = new AttributeNameValueRegexFactory();
             this.capsize = 3;
             this.InitializeReferences();
         }
     }
     #endregion
 
-    #region AttributeNameValueRegexRunner3
+    #region AttributeNameValueRegexRunner
 
-    internal sealed class AttributeNameValueRegexRunner3 : RegexRunner
+    internal sealed class AttributeNameValueRegexRunner : RegexRunner
     {
         private const int MatchName = 0;
         private const int AfterName = 1;
@@ -274,12 +274,12 @@ namespace XSL.Library.RegularExpressions
     }
     #endregion
 
-    #region AttributeNameValueRegexFactory3
-    internal sealed class AttributeNameValueRegexFactory3 : RegexRunnerFactory
+    #region AttributeNameValueRegexFactory
+    internal sealed class AttributeNameValueRegexFactory : RegexRunnerFactory
     {
         protected override RegexRunner CreateInstance()
         {
-            return new AttributeNameValueRegexRunner3();
+            return new AttributeNameValueRegexRunner();
         }
     } 
     #endregion

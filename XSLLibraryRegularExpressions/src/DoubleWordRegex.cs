@@ -10,7 +10,7 @@ namespace XSL.Library.RegularExpressions
         {
             this.pattern = "\\b(\\w+)\\s+\\1\\b";
             this.roptions = RegexOptions.None;
-            this.factory = new DoubleWordRegexFactory5();
+            this.factory = new DoubleWordRegexFactory();
             this.capsize = 2;
             this.InitializeReferences();
         }

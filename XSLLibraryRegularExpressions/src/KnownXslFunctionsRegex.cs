@@ -8,9 +8,9 @@ namespace XSL.Library.RegularExpressions
     {
         public KnownXslFunctionsRegex()
         {
-            this.pattern = "\\b(?:" + string.Join("|", KnownXslFunctionsRegexRunner4.Names) + ")\\s*\\(";
+            this.pattern = "\\b(?:" + string.Join("|", KnownXslFunctionsRegexRunner.Names) + ")\\s*\\(";
             this.roptions = RegexOptions.None;
-            this.factory = new KnownXslFunctionsRegexFactory4();
+            this.factory = new KnownXslFunctionsRegexFactory();
             this.capsize = 1;
             this.InitializeReferences();
         }

@@ -8,9 +8,9 @@ namespace XSL.Library.RegularExpressions
     {
         public KnownXslTagsRegex()
         {
-            this.pattern = "</?xsl:(?:" + string.Join("|", KnownXslTagsRegexRunner2.Names) + ")(?=[\\s/>])";
+            this.pattern = "</?xsl:(?:" + string.Join("|", KnownXslTagsRegexRunner.Names) + ")(?=[\\s/>])";
             this.roptions = RegexOptions.None;
-            this.factory = new KnownXslTagsRegexFactory2();
+            this.factory = new KnownXslTagsRegexFactory();
             this.capsize = 1;
             this.InitializeReferences();
         }

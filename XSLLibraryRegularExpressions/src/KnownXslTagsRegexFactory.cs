@@ -2,11 +2,11 @@ using System.Text.RegularExpressions;
 
 namespace XSL.Library.RegularExpressions
 {
-    internal sealed class KnownXslTagsRegexFactory2 : RegexRunnerFactory
+    internal sealed class KnownXslTagsRegexFactory : RegexRunnerFactory
     {
         protected override RegexRunner CreateInstance()
         {
-            return new KnownXslTagsRegexRunner2();
+            return new KnownXslTagsRegexRunner();
         }
     }
 }

@@ -4,7 +4,7 @@ namespace XSL.Library.RegularExpressions
 {
     using System.Text.RegularExpressions;
 
-    internal class KnownXslFunctionsRegexRunner4 : RegexRunner
+    internal class KnownXslFunctionsRegexRunner : RegexRunner
     {
         internal static readonly string[] Names =
         {

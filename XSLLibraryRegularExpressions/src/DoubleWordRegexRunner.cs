@@ -4,7 +4,7 @@ namespace XSL.Library.RegularExpressions
 {
     using System.Text.RegularExpressions;
 
-    internal class DoubleWordRegexRunner5 : RegexRunner
+    internal class DoubleWordRegexRunner : RegexRunner
     {
         protected override void Go()
         {

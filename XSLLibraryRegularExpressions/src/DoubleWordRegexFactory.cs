@@ -4,11 +4,11 @@ namespace XSL.Library.RegularExpressions
 {
     using System.Text.RegularExpressions;
 
-    internal class DoubleWordRegexFactory5 : RegexRunnerFactory
+    internal class DoubleWordRegexFactory : RegexRunnerFactory
     {
         protected override RegexRunner CreateInstance()
         {
-            return new DoubleWordRegexRunner5();
+            return new DoubleWordRegexRunner();
         }
     }
 }

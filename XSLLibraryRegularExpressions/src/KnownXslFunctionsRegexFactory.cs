@@ -4,11 +4,11 @@ namespace XSL.Library.RegularExpressions
 {
     using System.Text.RegularExpressions;
 
-    internal class KnownXslFunctionsRegexFactory4 : RegexRunnerFactory
+    internal class KnownXslFunctionsRegexFactory : RegexRunnerFactory
     {
         protected override RegexRunner CreateInstance()
         {
-            return new KnownXslFunctionsRegexRunner4();
+            return new KnownXslFunctionsRegexRunner();
         }
     }
 }

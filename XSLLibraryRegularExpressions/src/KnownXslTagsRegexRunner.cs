@@ -5,7 +5,7 @@ namespace XSL.Library.RegularExpressions
     using System;
     using System.Text.RegularExpressions;
 
-    internal class KnownXslTagsRegexRunner2 : RegexRunner
+    internal class KnownXslTagsRegexRunner : RegexRunner
     {
         internal static readonly string[] Names =
         {
