@@ -244,24 +244,24 @@ namespace XSL.Library.RegularExpressions
 
         protected override bool FindFirstChar()
         {
-            int tempVar = runtextpos;
-            string tempVar4 = runtext;
-            int tempVar3 = runtextend - tempVar;
+            int pos = runtextpos;
+            string text = runtext;
+            int remaining = runtextend - pos;
 
-            if (tempVar3 > 0)
+            if (remaining > 0)
             {
                 bool found = false;
-                while (tempVar3 > 0)
+                while (remaining > 0)
                 {
-                    tempVar3--;
-                    if (RegexRunner.CharInClass(tempVar4[tempVar++], "\0\0\n\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0"))
+                    remaining--;
+                    if (RegexRunner.CharInClass(text[pos++], "\0\0\n\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0"))
                     {
-                        tempVar--;
+                        pos--;
                         found = true;
                         break;
                     }
                 }
-                runtextpos = tempVar;
+                runtextpos = pos;
                 return found;
             }
             return false;

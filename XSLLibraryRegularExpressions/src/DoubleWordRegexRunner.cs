@@ -65,26 +65,26 @@ namespace XSL.Library.RegularExpressions
 
         protected override bool FindFirstChar()
         {
-            int num = base.runtextpos;
-            string runtext = base.runtext;
-            int num2 = base.runtextend - num;
-            if (num2 > 0)
+            int pos = base.runtextpos;
+            string text = base.runtext;
+            int remaining = base.runtextend - pos;
+            if (remaining > 0)
             {
                 while (true)
                 {
-                    num2--;
-                    if (RegexRunner.CharInClass(runtext[num++], "\0\0\n\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0"))
+                    remaining--;
+                    if (RegexRunner.CharInClass(text[pos++], "\0\0\n\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0"))
                     {
                         break;
                     }
-                    if (num2 <= 0)
+                    if (remaining <= 0)
                     {
-                        base.runtextpos = num;
+                        base.runtextpos = pos;
                         return false;
                     }
                 }
-                num--;
-                base.runtextpos = num;
+                pos--;
+                base.runtextpos = pos;
                 return true;
             }
             return false;
