@@ -24,10 +24,9 @@ namespace XSL.Library
         {
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load(xmlFile.FullName);
-            StringReader xslReader = new StringReader(xsl);
             // The file is parsed into a full XmlDocument because the parameter dialog takes an
             // XmlDocument alongside the stylesheet.
-            return Transform(xmlDoc, new XPathDocument(xslReader), settings);
+            return Transform(xmlDoc, new XPathDocument(new StringReader(xsl)), settings);
         }
 
         /// <summary>
@@ -64,8 +63,7 @@ namespace XSL.Library
             XmlDocument xmlDoc = new XmlDocument();
             // LoadXml throws XmlException on malformed input before any prompting happens.
             xmlDoc.LoadXml(xml);
-            StringReader xslReader = new StringReader(xsl);
-            return Transform(xmlDoc, new XPathDocument(xslReader), settings);
+            return Transform(xmlDoc, new XPathDocument(new StringReader(xsl)), settings);
         }
 
         /// <summary>
@@ -77,8 +75,7 @@ namespace XSL.Library
         /// <returns>A transform results object containing the resulting output</returns>
         public static TransformResults Transform(XmlDocument xmlDoc, string xsl, TransformSettings settings)
         {
-            StringReader xslReader = new StringReader(xsl);
-            return Transform(xmlDoc, new XPathDocument(xslReader), settings);
+            return Transform(xmlDoc, new XPathDocument(new StringReader(xsl)), settings);
         }
 
         /// <summary>
@@ -113,15 +110,11 @@ namespace XSL.Library
             xslTransform.Load(xslDoc);
             var outputStream = new MemoryStream();
             var outputStreamWriter = new StreamWriter(outputStream);
-            try
-            {
-                xslTransform.Transform(xmlDoc, xsltTransformArgs, outputStreamWriter);
-                // The bytes are read as UTF-8, which matches the StreamWriter's default encoding.
-                // The writer is not flushed before reading, so this relies on the transform having
-                // pushed all output into the stream.
-                result.Output = Encoding.UTF8.GetString(outputStream.ToArray());
-            }
-            catch (System.Exception) { throw; }
+            xslTransform.Transform(xmlDoc, xsltTransformArgs, outputStreamWriter);
+            // The bytes are read as UTF-8, which matches the StreamWriter's default encoding.
+            // The writer is not flushed before reading, so this relies on the transform having
+            // pushed all output into the stream.
+            result.Output = Encoding.UTF8.GetString(outputStream.ToArray());
             return result;
         }
 
@@ -148,7 +141,7 @@ namespace XSL.Library
                         {
                             // Any result other than Cancel, including closing the window another
                             // way, accepts the values entered.
-                            xsltArgumentList = prompt.TemplateArgCount > 0 ? prompt.XsltArgs : new XsltArgumentList();
+                            xsltArgumentList = prompt.XsltArgs;
                         }
                         else { xsltArgumentList = null; }
                     }
